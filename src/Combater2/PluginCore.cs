@@ -316,7 +316,7 @@ namespace Combater2
         }
 
         [ControlEvent("txtAFKMessage", "End")]
-        private void onAFKMessageEnd(object sender, TextBoxChangeEventArgs e)
+        private void onAFKMessageEnd(object sender, TextBoxEndEventArgs e)
         {
             try
             {

@@ -1758,6 +1758,17 @@ namespace Combater2
         #endregion Spell Component Handling
 
         #region Echo Filter Functions
+        // Init echo filter events
+        private void initEchoFilter()
+        {
+            try
+            {
+                EF = Core.EchoFilter;
+                EF.EchoServer += new EchoServerEventHandler(EF_EchoServer);
+            }
+            catch (Exception ex) { LogError(errorLogFile, ex); }
+        }
+
         // Echo filter handler
         private void EF_EchoServer(IMessage2 pMsg)
         {

@@ -1859,6 +1859,14 @@ namespace Combater2
                     WriteToChat("AFK Message has been changed to: '" + AFK_MESSAGE + "'");
                     SaveSettings();
                 }
+                else if (e.Text.Contains("afk"))
+                {
+                    e.Eat = true;
+                    AFK_REPLY = true;
+                    chkAFKReply.Checked = AFK_REPLY;
+                    WriteToChat("AFK auto reply is now enabled");
+                    SaveSettings();
+                }
             }        
         }
 

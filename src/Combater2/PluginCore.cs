@@ -1118,7 +1118,7 @@ namespace Combater2
                             Peas pea = new Peas();
                             pea.PeaName = SpellComps[x].PeaName;
                             pea.PeaID = GetPeaID(SpellComps[x].PeaName);
-                            if (!PeasToSplit.Contains(pea))
+                            if (!PeasToSplit.Exists(queued => queued.PeaName == pea.PeaName))
                             {
                                 PeasToSplit.Add(pea);
                                 if (!PeaSplittingTimer.Enabled) { PeaSplittingTimer.Start(); }

@@ -1941,7 +1941,7 @@ namespace Combater2
                             { e.Eat = true; }
                         break;
                     case 21:  // Combat Color - Damage, Evades                       
-                        if (ZERO_DAMAGE && e.Text.Contains("0 points"))
+                        if (ZERO_DAMAGE && e.Text.Contains(" 0 points"))
                             { e.Eat = true; }
                         if (SELF_EVADE && e.Text.Contains("You evaded"))
                             { e.Eat = true; }

@@ -250,6 +250,8 @@ namespace Combater2
                 if (SPLITTING_TOOL == 0)
                 {
                     WriteToChat("You do not have a splitting tool in your inventory.  Splitting is now disabled.");
+                    SPLIT_PEAS = false;
+                    chkSplitPeas.Checked = SPLIT_PEAS;
                 }
                 else
                 {

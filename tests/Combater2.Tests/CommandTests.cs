@@ -5,6 +5,30 @@ namespace Combater2.Tests
     public class CommandTests
     {
         [Fact]
+        public void C2CommandsAreEatenAndOthersGoToTheGame()
+        {
+            Plugin plugin = new Plugin();
+            plugin.Decal.Type("txtLowCompThreshold", "10");
+            plugin.Decal.Type("txtSplittingThreshold", "10");
+            plugin.Read();
+
+            plugin.Decal.Command("/c2 help");
+            string help = plugin.Read();
+            Assert.StartsWith("[5] <{Combater 2}> - Combater 2 Chat Command Help\n", help);
+            Assert.Contains("/c2 afkmessage <afk message text>", help);
+
+            plugin.Decal.Command("/c2 complevel 7");
+            plugin.Decal.Command("/c2 splitlevel 8");
+            Assert.Equal("7", plugin.Text("txtLowCompThreshold"));
+            Assert.Equal("8", plugin.Text("txtSplittingThreshold"));
+            Assert.Equal("[5] <{Combater 2}> - Low comp warning level is now set to 7\n" +
+                "[5] <{Combater 2}> - Pea splitting threshold is now set to 8\n", plugin.Read());
+
+            plugin.Decal.Command("/tell Bob hi");
+            Assert.Equal("> /tell Bob hi\n", plugin.Read());
+        }
+
+        [Fact]
         public void AfkSwitchesTheAutoReplyOn()
         {
             Plugin plugin = new Plugin();

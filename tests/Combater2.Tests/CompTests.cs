@@ -46,24 +46,5 @@ namespace Combater2.Tests
 
             Assert.False(new Plugin().Checked("chkSplitPeas"));
         }
-
-        [Fact]
-        public void PeaceModeIsAskedForBeforeASplit()
-        {
-            Plugin plugin = new Plugin();
-            plugin.Decal.AddItem(100, 1, "Splitting Tool");
-            plugin.Decal.AddItem(200, 1, "Lead Pea");
-            plugin.Decal.AddItem(300, 5, "Lead Scarab");
-            plugin.Decal.Type("txtSplittingThreshold", "10");
-            plugin.Set("chkSplitPeas", false);
-            plugin.Set("chkSplitPeas", true);
-            plugin.Decal.SetCombatMode(Decal.Adapter.Wrappers.CombatState.Melee);
-            plugin.Decal.Chat(7, "The spell consumed the following components: Lead Scarab");
-            plugin.Read();
-
-            plugin.Decal.Wait(10.5);
-            Assert.Equal("combat mode: Peace\n" +
-                "[6] <{Combater 2}> - You must be in peace mode to split peas.  Attempting to enter peace mode...\n", plugin.Read());
-        }
     }
 }

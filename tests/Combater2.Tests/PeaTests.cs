@@ -1,3 +1,4 @@
+using Decal.Adapter.Wrappers;
 using Xunit;
 
 namespace Combater2.Tests
@@ -6,8 +7,8 @@ namespace Combater2.Tests
     {
         const string LeadScarabBurned = "The spell consumed the following components: Lead Scarab";
 
-        [Fact]
-        public void BurnedCompQueuesItsPeaOnceAndTheTimerSplitsIt()
+        // a splitting tool, a lead pea and 5 lead scarabs, splitting on at 10
+        static Plugin Splitting()
         {
             Plugin plugin = new Plugin();
             plugin.Decal.AddItem(100, 1, "Splitting Tool");
@@ -18,7 +19,13 @@ namespace Combater2.Tests
             plugin.Set("chkSplitPeas", false);
             plugin.Set("chkSplitPeas", true);
             plugin.Read();
+            return plugin;
+        }
 
+        [Fact]
+        public void BurnedCompQueuesItsPeaOnceAndTheTimerSplitsIt()
+        {
+            Plugin plugin = Splitting();
             plugin.Decal.Chat(7, LeadScarabBurned);
             plugin.Decal.Chat(7, LeadScarabBurned);
             plugin.Decal.Chat(7, LeadScarabBurned);
@@ -30,6 +37,19 @@ namespace Combater2.Tests
             string after = plugin.Read();
             Assert.DoesNotContain("ApplyItem", after);
             Assert.Contains("There are no peas in the list to split.", after);
+        }
+
+        [Fact]
+        public void PeaceModeIsAskedForBeforeASplit()
+        {
+            Plugin plugin = Splitting();
+            plugin.Decal.SetCombatMode(CombatState.Melee);
+            plugin.Decal.Chat(7, LeadScarabBurned);
+            plugin.Read();
+
+            plugin.Decal.Wait(10.5);
+            Assert.Equal("combat mode: Peace\n" +
+                "[6] <{Combater 2}> - You must be in peace mode to split peas.  Attempting to enter peace mode...\n", plugin.Read());
         }
     }
 }

@@ -1838,7 +1838,8 @@ namespace Combater2
                 {
                     e.Eat = true;
                     string temp = e.Text.Replace("/c2 complevel ", "");
-                    COMP_LEVEL = int.Parse(temp.Trim());
+                    if (!int.TryParse(temp.Trim(), out COMP_LEVEL))
+                        { COMP_LEVEL = 10; }
                     txtLowCompThreshold.Text = COMP_LEVEL.ToString();
                     WriteToChat("Low comp warning level is now set to " + COMP_LEVEL.ToString());
                     SaveSettings();
@@ -1847,7 +1848,8 @@ namespace Combater2
                 {
                     e.Eat = true;
                     string temp = e.Text.Replace("/c2 splitlevel ", "");
-                    SPLIT_THRESHOLD = int.Parse(temp.Trim());
+                    if (!int.TryParse(temp.Trim(), out SPLIT_THRESHOLD))
+                        { SPLIT_THRESHOLD = 10; }
                     txtSplittingThreshold.Text = SPLIT_THRESHOLD.ToString();
                     WriteToChat("Pea splitting threshold is now set to " + SPLIT_THRESHOLD.ToString());
                     SaveSettings();

@@ -24,6 +24,13 @@ namespace Combater2.Tests
             Assert.Equal("[5] <{Combater 2}> - Low comp warning level is now set to 7\n" +
                 "[5] <{Combater 2}> - Pea splitting threshold is now set to 8\n", plugin.Read());
 
+            plugin.Decal.Command("/c2 complevel abc");
+            plugin.Decal.Command("/c2 splitlevel ");
+            Assert.Equal("10", plugin.Text("txtLowCompThreshold"));
+            Assert.Equal("10", plugin.Text("txtSplittingThreshold"));
+            Assert.Equal("[5] <{Combater 2}> - Low comp warning level is now set to 10\n" +
+                "[5] <{Combater 2}> - Pea splitting threshold is now set to 10\n", plugin.Read());
+
             plugin.Decal.Command("/tell Bob hi");
             Assert.Equal("> /tell Bob hi\n", plugin.Read());
         }

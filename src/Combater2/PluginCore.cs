@@ -2015,7 +2015,7 @@ namespace Combater2
 
         private void CharacterFilter_ChangeExperience(object sender, ChangeExperienceEventArgs e)
         {
-            if (APPEND_XP_ON_KILL_MESSAGES && e.Type == PlayerXPType.Xp)
+            if ((APPEND_XP_ON_KILL_MESSAGES || XP_TO_LEVEL) && e.Type == PlayerXPType.Xp)
                 { NewXP = e.Amount; }
         }
 

@@ -462,6 +462,7 @@ namespace Combater2
         {
             try
             {
+                PeaSplittingTimer.Stop();
                 PeaSplittingTimer = null;
                 SpellComps = null;
             }

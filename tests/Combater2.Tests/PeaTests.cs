@@ -50,6 +50,11 @@ namespace Combater2.Tests
             plugin.Decal.Wait(10.5);
             Assert.Equal("combat mode: Peace\n" +
                 "[6] <{Combater 2}> - You must be in peace mode to split peas.  Attempting to enter peace mode...\n", plugin.Read());
+
+            // an unloaded plug-in's timer asks the game for nothing more
+            plugin.Decal.Unload();
+            plugin.Decal.Wait(10.5);
+            Assert.Equal("", plugin.Read());
         }
     }
 }

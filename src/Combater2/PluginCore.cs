@@ -367,7 +367,7 @@ namespace Combater2
         }
 
         [ControlEvent("chkExpOnKillMessages", "Change")]
-        private void onCheckLillXP(object sender, CheckBoxChangeEventArgs e)
+        private void onCheckKillXP(object sender, CheckBoxChangeEventArgs e)
         {
             try
             {
